@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public static class NGUIHelper
+{
+	/// <summary>
+	/// Size in local units: scale times relative size, so a label scaled 20 with relative width 3
+	/// gives 60.
+	/// </summary>
+	public static Vector2 GetTextsize(UILabel _label)
+	{
+		Vector2 diff = new Vector2(_label.cachedTransform.localScale.x * _label.relativeSize.x,
+		                                       _label.cachedTransform.localScale.y * _label.relativeSize.y);
+
+		return new Vector2(diff.x, diff.y);
+	}
+
+
+
+	/// <summary>
+	/// Walks up the parents recursively; logs an error and returns null once the root is reached
+	/// without an anchor.
+	/// </summary>
+	public static UIExtAnchor GetParentUIExtAnchor(Transform _child) 
+	{
+		if (_child.parent != null) 
+		{
+			UIExtAnchor sigh = _child.parent.GetComponent<UIExtAnchor>();
+
+			if (sigh != null) 
+			{
+				return sigh;
+			}
+
+			return GetParentUIExtAnchor(_child.parent.transform);
+		} 
+		else 
+		{
+			Debug.LogError(_child.gameObject.name +" does not have an UIExtAnchor above itself in the object structure.");
+			return null;
+		}
+	}
+}
