@@ -37,11 +37,8 @@ public class CommunicationManager : MonoBehaviour
 	// Loads game progress from SERVER and sets the progress manager.
 	public void LoadGame()
 	{
+		// The progress handler reports OnLoadCompleted or OnLoadError itself.
 		GameProgressManager.Instance.Load();
-		
-		// OnLoadCompleted runs right after Load returns, whether or not the loaded data has
-		// arrived by then.
-		OnLoadCompleted();
 	}
 	
 	// Saves game progress to SERVER.

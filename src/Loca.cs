@@ -43,8 +43,9 @@ public static class Loca
             Language = FALLBACK_LANG;
         }
 
-        // Only sTags is filled; sFallback is never loaded here, so it stays empty.
+        // sFallback holds the fallback language for tags the selected one lacks.
         LoadLanguage( Language, sTags );
+        LoadLanguage( FALLBACK_LANG, sFallback );
 
         IsInitialized = true;
     }

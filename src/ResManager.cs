@@ -690,6 +690,14 @@ public class ResManager : MonoBehaviour
     }
     void HandleResolutionChanges()
     {
+        if (mLastResolution.x != Screen.width || mLastResolution.y != Screen.height)
+        {
+            Initialize();
+            if (ResolutionChanged != null)
+            {
+                ResolutionChanged(this, EventArgs.Empty);
+            }
+        }
     }
     void HandleScreenOrientationChanges()
     {

@@ -15,8 +15,7 @@ public class SimpleMeshGenerator {
 		else 
 			_currQuad = quadR;
 
-		// The new mesh is only stored in the local variable, never in quadL or quadR, so every
-		// call with a null cache builds a fresh mesh.
+		// The mesh is built once per flip and kept in quadL or quadR.
 		if (_currQuad == null) {
 			_currQuad = new Mesh ();
 			Vector3[] _verts = new Vector3[4];
@@ -63,6 +62,11 @@ public class SimpleMeshGenerator {
 			_currQuad.uv = _uv;
 			
 			_currQuad.Optimize ();
+
+			if(horizontalFlipUV) 
+				quadL = _currQuad;
+			else 
+				quadR = _currQuad;
 		}
 		return _currQuad;
 	}

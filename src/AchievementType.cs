@@ -1,0 +1,4 @@
+public enum AchievementType
+{
+	AchievementType_PerfectTimings
+}

@@ -1,0 +1,12 @@
+public enum CardPlayedNotificatonType
+{
+	FarFromCheckpoint,
+	NotEnoughEnergy,
+	CheckpointMissed,
+	WrongShape,
+	WrongTerrain,
+	Bad,
+	Good,
+	Perfect,
+	Boost
+}

@@ -1,0 +1,10 @@
+public enum CardShape
+{
+	NormalStraight,
+	SpecialStraight,
+	NormalCurve,
+	WideCurve,
+	NarrowCurve,
+	UShapedCurve,
+	SShapedCurve
+}

@@ -1,0 +1,6 @@
+public enum CardUnlockResult
+{
+	SuccessfullyUnlocked,
+	AlreadyUnlocked,
+	NotFound
+}

@@ -1,0 +1,6 @@
+public enum MedalType
+{
+	Bronze,
+	Silver,
+	Gold
+}

@@ -1,0 +1,6 @@
+public enum TerrainType
+{
+	Tarmac,
+	Gravel,
+	Snow
+}

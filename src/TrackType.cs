@@ -1,0 +1,6 @@
+public enum TrackType
+{
+	Argentina,
+	Finland,
+	Germany
+}

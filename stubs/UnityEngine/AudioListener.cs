@@ -1,0 +1,7 @@
+// Engine stand-in: the ears of the scene; no sound plays here.
+namespace UnityEngine
+{
+    public class AudioListener : Behaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Engine stand-in: the camera's layer for GUITextures; nothing renders here.
+namespace UnityEngine
+{
+    public class GUILayer : Behaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Engine stand-in: a text file loaded from Resources.
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text;
+    }
+}

@@ -1,0 +1,7 @@
+// Engine stand-in: the base of textures.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+    }
+}
