@@ -27,6 +27,7 @@ public class CardPlayTests : GameTestBase
 		Assert.Equal(Checkpoint.PositionTiming.Perfect, _info.Timing);
 		Assert.Equal(5, _info.CardValue);
 		Assert.Equal("Perfect 5", Notification);
+		Assert.Equal(Props.CARD_PLAYED_NOTIF_COLOR_PERFECT, GamePlayScreen.Instance.NotificationLabel.color);
 		Assert.Equal(5, _cards.CheckpointsLeft.Count);
 	}
 
@@ -43,6 +44,7 @@ public class CardPlayTests : GameTestBase
 		DriveTo(_cards, 130f);
 		_cards.TriggerCard(_cards.Cards[3]);
 		Assert.Equal("Wrong terrain", Notification);
+		Assert.Equal(Props.CARD_PLAYED_NOTIF_COLOR_WRONG, GamePlayScreen.Instance.NotificationLabel.color);
 		Assert.Equal(0.65f, _cards.DriveInfo.CardValues.SpeedFactor);
 		Assert.Equal(CarDriveCardState.CorrectShapePlayed, _cards.DriveInfo.CardValues.State);
 		Assert.Equal(8, Session.CurrentEnergy);
@@ -106,6 +108,7 @@ public class CardPlayTests : GameTestBase
 		Assert.True(World.Inst.Car.transform.FindChild("Particles/BoostTrailL").GetComponent<TrailRenderer>().enabled);
 		Assert.Equal(1f, _cards.DriveInfo.CardValues.SpeedFactor);
 		Assert.Equal("Boost 7", Notification);
+		Assert.Equal(Props.CARD_PLAYED_NOTIF_COLOR_BOOST, GamePlayScreen.Instance.NotificationLabel.color);
 		Assert.Equal(200f, Session.GainedXP);
 		Assert.Equal(100f / 6f + 5f, Session.CheckpointPerformance[2].XPValue, 4);
 
