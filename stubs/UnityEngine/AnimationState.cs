@@ -14,7 +14,7 @@ namespace UnityEngine
             mClip = _clip;
         }
 
-        public float length
+        internal float length
         {
             get { return mClip.length; }
         }

@@ -3,12 +3,12 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public int cullingMask;
+        public CameraClearFlags clearFlags;
         public bool orthographic;
-        public float orthographicSize = 5f;
+        public float orthographicSize;
         public float depth;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
+        public float nearClipPlane;
+        public float farClipPlane;
     }
 }

@@ -3,28 +3,28 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        Alpha1 = 49,
-        Alpha2 = 50,
-        Alpha3 = 51,
-        Alpha4 = 52,
-        Alpha5 = 53,
-        Alpha6 = 54
+        Alpha1,
+        Alpha2,
+        Alpha3,
+        Alpha4,
+        Alpha5,
+        Alpha6
     }
 
     public enum DeviceOrientation
     {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4
+        Portrait,
+        PortraitUpsideDown,
+        LandscapeLeft,
+        LandscapeRight
     }
 
     public enum ScreenOrientation
     {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4
+        Portrait,
+        PortraitUpsideDown,
+        LandscapeLeft,
+        LandscapeRight
     }
 
     public enum RuntimePlatform
@@ -42,7 +42,6 @@ namespace UnityEngine
 
     public enum CameraClearFlags
     {
-        Skybox,
         Depth
     }
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
     public class GUITexture : Behaviour
     {
         public Texture texture;
-        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        public Color color;
         public Rect pixelInset;
     }
 }

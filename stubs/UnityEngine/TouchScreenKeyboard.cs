@@ -3,9 +3,9 @@ namespace UnityEngine
 {
     public static class TouchScreenKeyboard
     {
-        public static bool autorotateToLandscapeLeft = true;
-        public static bool autorotateToLandscapeRight = true;
-        public static bool autorotateToPortrait = true;
-        public static bool autorotateToPortraitUpsideDown = true;
+        public static bool autorotateToLandscapeLeft;
+        public static bool autorotateToLandscapeRight;
+        public static bool autorotateToPortrait;
+        public static bool autorotateToPortraitUpsideDown;
     }
 }
