@@ -205,6 +205,7 @@ public class CardController : MonoBehaviour
         // fresh list each time.
         mAudioSequence = _audioSequence;
         mIsPlayingAudioSequence = true;
+        mAudioSequencePlayingObjectIndex = 0;
 
         // The first clip is held back by this timeout after the card is played. Later clips are
         // timed from each clip's length.

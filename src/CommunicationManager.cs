@@ -97,6 +97,8 @@ public class CommunicationManager : MonoBehaviour
 		//THIS IS IMPORTANT!	
 		WWWForm form = new WWWForm();
 		form.AddField("level", _level.ToString());
+		form.AddField("name", _name);
+		form.AddField("time", _time.ToString());
 		
 		//THIS IS IMPORTANT! -END
 		

@@ -364,6 +364,7 @@ public class ResManager : MonoBehaviour
             // A white pixel is used so the GUITexture color fully decides the bar color.
             mBlackBarTex = new Texture2D(1, 1);
             mBlackBarTex.SetPixel(0, 0, Color.white);
+            mBlackBarTex.Apply();
         }
         // create GUI textures
         if (mBlackBar1 == null)

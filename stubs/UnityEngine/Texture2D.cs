@@ -21,5 +21,12 @@ namespace UnityEngine
         {
             return mPixels[_y * mWidth + _x];
         }
+
+        /// <summary>
+        /// Uploads the set pixels to the renderer; there is no renderer here, so the pixels stay as set.
+        /// </summary>
+        public void Apply()
+        {
+        }
     }
 }

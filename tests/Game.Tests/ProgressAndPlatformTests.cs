@@ -34,7 +34,7 @@ public class ProgressAndPlatformTests : GameTestBase
 		Assert.StartsWith("POST /json-portlet/api/secure/jsonws/game/send-level-data/data/1 HTTP/1.1", _request);
 		Assert.Contains("Host: www.scoreserver.example", _request);
 		Assert.Contains("Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("gameapp@scoreserver.example:YOUR_POST_PASSWORD")), _request);
-		Assert.EndsWith("\r\n\r\nlevel=1", _request);
+		Assert.EndsWith("\r\n\r\nlevel=1&name=LocalPlayer&time=61234", _request);
 		Assert.Contains("Message posted successfully: { {\"level\":\"1\"} }", Log);
 
 		CommunicationManager.Instance.OpenLeaderboard(TrackType.Finland);
