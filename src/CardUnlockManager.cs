@@ -68,16 +68,16 @@ public class CardUnlockManager : MonoBehaviour
 		{
 			CardData[] _unlockableCards = Data.CardsDatabase.GetCardsUnlockableByLevel(_level);
 			
-			List<CardData> _unlockedLevelCards = new List<CardData>();
+			List<CardData> _lockedLevelCards = new List<CardData>();
 			
 			for (int i = 0; i < _unlockableCards.Length; i++) {
 				if( GameProgressManager.Instance.IsCardUnlocked(_unlockableCards[i].GetId) == false )
 				{
-					_unlockedLevelCards.Add(_unlockableCards[i]);
+					_lockedLevelCards.Add(_unlockableCards[i]);
 				}
 			}
 			
-			if( _unlockedLevelCards.Count <= 0 )
+			if( _lockedLevelCards.Count <= 0 )
 			{
 				Debug.LogWarning("All cards of level "+ _level +" have been already unlocked");
 				return CardUnlockResult.AlreadyUnlocked;
@@ -85,9 +85,9 @@ public class CardUnlockManager : MonoBehaviour
 			
 			// Choose randomly
 			System.Random _random = new System.Random();
-			int _chosenCard = _random.Next(0, _unlockedLevelCards.Count);
+			int _chosenCard = _random.Next(0, _lockedLevelCards.Count);
 			
-			GameProgressManager.Instance.SetCardUnlocked(_card = _unlockedLevelCards[_chosenCard].GetId);
+			GameProgressManager.Instance.SetCardUnlocked(_card = _lockedLevelCards[_chosenCard].GetId);
 			return CardUnlockResult.SuccessfullyUnlocked;
 		}
 	}

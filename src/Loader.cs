@@ -45,7 +45,7 @@ public static class Loader
 		bool _found = false;
 
 		foreach(TrackData track in TrackDatabase.Tracks){
-			if(track.SceneToLoad == name){
+			if(track.SceneToLoad == sTrackSceneName){
 				_track = track.Type;
 				_found = true;
 				break;
@@ -53,7 +53,7 @@ public static class Loader
 		}
 
 		if(!_found) {
-			Debug.LogError("Can't find scene: "+ name);
+			Debug.LogError("Can't find scene: "+ sTrackSceneName);
 		}
 
 		// Destroy game objects
@@ -96,11 +96,11 @@ public static class Loader
 		GameSessionManager.InitGameSession(GameSessionManager.GameplayState.Start, _track);
 		
 		// Load level asynchronously
-		name = Data.Tracks.Get(_track).SceneToLoad;
+		sTrackSceneName = Data.Tracks.Get(_track).SceneToLoad;
 		return Application.LoadLevelAsync(Data.Tracks.Get(_track).SceneToLoad);
 	}
 
-	private static string name;
+	private static string sTrackSceneName;
 
 	private static void Clean()
 	{
@@ -127,7 +127,7 @@ public static class Loader
 		TrackType _track = TrackType.Argentina;
 		
 		foreach(TrackData track in TrackDatabase.Tracks){
-			if(track.SceneToLoad == name){
+			if(track.SceneToLoad == sTrackSceneName){
 				_track = track.Type;
 				break;
 			}
@@ -148,7 +148,7 @@ public static class Loader
 	public static void LoadDirectly(){
 		InitializedFromMenu = false;
 
-		name = Application.loadedLevelName;
+		sTrackSceneName = Application.loadedLevelName;
 
 		// Get all game objects
 		object[] objects = UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));

@@ -24,11 +24,11 @@ public static class NGUIHelper
 	{
 		if (_child.parent != null) 
 		{
-			UIExtAnchor sigh = _child.parent.GetComponent<UIExtAnchor>();
+			UIExtAnchor anchor = _child.parent.GetComponent<UIExtAnchor>();
 
-			if (sigh != null) 
+			if (anchor != null) 
 			{
-				return sigh;
+				return anchor;
 			}
 
 			return GetParentUIExtAnchor(_child.parent.transform);

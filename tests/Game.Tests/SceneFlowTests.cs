@@ -26,7 +26,7 @@ public class SceneFlowTests : GameTestBase
 	{
 		StartGame();
 		// The scene name that LoadGameScene and LoadDirectly keep, set to one no track has.
-		typeof(Loader).GetField("name", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "Track_Unknown");
+		typeof(Loader).GetField("sTrackSceneName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "Track_Unknown");
 		Loader.RestartGame();
 
 		Assert.Contains("Error: Can't find scene: Track_Unknown", Log);
