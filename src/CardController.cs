@@ -144,8 +144,8 @@ public class CardController : MonoBehaviour
         {
             // The trails are only looked up when the feature is on. BoostTrailEnable checks the
             // same flag before touching them.
-            mBoostTrailL = (TrailRenderer)World.Inst.Car.transform.FindChild("Particles/BoostTrailL").GetComponent<TrailRenderer>();
-            mBoostTrailR = (TrailRenderer)World.Inst.Car.transform.FindChild("Particles/BoostTrailR").GetComponent<TrailRenderer>();
+            mBoostTrailL = World.Inst.Car.transform.FindChild("Particles/BoostTrailL").GetComponent<TrailRenderer>();
+            mBoostTrailR = World.Inst.Car.transform.FindChild("Particles/BoostTrailR").GetComponent<TrailRenderer>();
         }
     }
 

@@ -53,7 +53,7 @@ public class CommunicationManager : MonoBehaviour
 	{
 		// The same time goes to two places: the score server as uint, the platform as int, so
 		// times above int.MaxValue milliseconds turn negative there.
-		SendHighscoreToServer(_name, (uint)_level, (uint)_timeInMilliseconds);
+		SendHighscoreToServer(_name, (uint)_level, _timeInMilliseconds);
 		GreeController.Instance.SendHighscore(_level, (int)_timeInMilliseconds);
 	}
 	
@@ -92,8 +92,6 @@ public class CommunicationManager : MonoBehaviour
 
 	void SendHighscoreToServer(string _name, uint _level, uint _time)
 	{
-		const string CURRENT_DEVICE = "android";
-		
 		//THIS IS IMPORTANT!	
 		WWWForm form = new WWWForm();
 		form.AddField("level", _level.ToString());

@@ -8,10 +8,8 @@ public static class NGUIHelper
 	/// </summary>
 	public static Vector2 GetTextsize(UILabel _label)
 	{
-		Vector2 diff = new Vector2(_label.cachedTransform.localScale.x * _label.relativeSize.x,
-		                                       _label.cachedTransform.localScale.y * _label.relativeSize.y);
-
-		return new Vector2(diff.x, diff.y);
+		return new Vector2(_label.cachedTransform.localScale.x * _label.relativeSize.x,
+		                   _label.cachedTransform.localScale.y * _label.relativeSize.y);
 	}
 
 

@@ -256,15 +256,15 @@ public class ResManager : MonoBehaviour
         int _vH3 = VIRTUAL_LAYOUTPORT_HEIGHT_BASE;
         // This is a parity check: an odd height makes the halves differ, for example 641 / 2f =
         // 320.5 vs 320. Each derived bar or margin is a half.
-        if ((float)_vH1 / 2f != (int)_vH1 / 2)
+        if ((float)_vH1 / 2f != _vH1 / 2)
         {
             Debug.LogError("VIRTUAL_VIEWPORT_HEIGHT_AR_MIN must be even");
         }
-        if ((float)_vH2 / 2f != (int)_vH2 / 2)
+        if ((float)_vH2 / 2f != _vH2 / 2)
         {
             Debug.LogError("VIRTUAL_VIEWPORT_HEIGHT_AR_MAX must be even");
         }
-        if ((float)_vH3 / 2f != (int)_vH3 / 2)
+        if ((float)_vH3 / 2f != _vH3 / 2)
         {
             Debug.LogError("VIRTUAL_LAYOUTPORT_HEIGHT must be even");
         }
@@ -352,7 +352,7 @@ public class ResManager : MonoBehaviour
             ViewPort = new Rect(0, 0, Screen.width, Screen.height);
         }
         // store normalized
-        ViewPortNormalized = new Rect((float)ViewPort.x / (float)Screen.width, (float)ViewPort.y / (float)Screen.height, (float)ViewPort.width / (float)Screen.width, ViewPort.height / (float)Screen.height);
+        ViewPortNormalized = new Rect(ViewPort.x / (float)Screen.width, ViewPort.y / (float)Screen.height, ViewPort.width / (float)Screen.width, ViewPort.height / (float)Screen.height);
         // store center
         ViewPortCenter = new Vector2(ViewPort.x + ViewPort.width / 2f, ViewPort.y + ViewPort.height / 2f);
     }
@@ -474,7 +474,6 @@ public class ResManager : MonoBehaviour
         // normalize resolution and calc scale factor
         float _virtualViewPortH = 0f; // size of layout for 5:4 and 16:9
         float _screenAr = LANDSCAPE_MODE ? ViewPortAspectRatio : 1f / ViewPortAspectRatio;
-        float _virtualViewPortW = 0f;
         float _virtualViewPortX = 0f;
         float _virtualViewPortY = 0f;
         if (_screenAr > ASPECT_RATIO_MID)
@@ -646,7 +645,7 @@ public class ResManager : MonoBehaviour
             // height is divided by the inner height left after the layout distances. If that inner
             // height is zero, the division fails, so ViewPort and the distances must be computed
             // first.
-            mUiRoot.manualHeight = Mathf.RoundToInt(Screen.height / (float)(ViewPort.height - LayoutDistTop - LayoutDistBottom) * (float)VIRTUAL_LAYOUTPORT_HEIGHT_BASE);
+            mUiRoot.manualHeight = Mathf.RoundToInt(Screen.height / (ViewPort.height - LayoutDistTop - LayoutDistBottom) * (float)VIRTUAL_LAYOUTPORT_HEIGHT_BASE);
         }
         CreateAnchor(mLayoutAnchors, 0, "LayoutTL", true, UIExtAnchor.Side.TopLeft);
         CreateAnchor(mLayoutAnchors, 1, "LayoutTR", true, UIExtAnchor.Side.TopRight);
