@@ -737,7 +737,7 @@ public class CardController : MonoBehaviour
 
                             // The perfect-timing counter is incremented before the division, and
                             // achievement progress reaches 1.0 at 10 perfects.
-                            AchievementManager.Instance.RegisterAchievement(AchievementType.AchievementType_PerfectTimings, Mathf.Clamp01((++GameProgressManager.Instance.PerfectTimings) / 10f));
+                            AchievementManager.Instance.RegisterAchievement(AchievementType.AchievementType_PerfectTimings, Mathf.Clamp01((++GameProgressManager.Instance.PerfectTimings) / (float)Props.TOTAL_PERFECT_TIMINGS));
                         }
                         else
                         {
